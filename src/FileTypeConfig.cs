@@ -36,6 +36,7 @@ namespace ZallaRo.Selrelia.iCount
 			//
 			InitializeComponent();
 
+			CreateNewFile();
 			DataBind();
 		}
 
@@ -144,8 +145,8 @@ namespace ZallaRo.Selrelia.iCount
 		private void DataBind()
 		{
 			dsFile = new DataSet();
-			// Tables[0] must exist after reading, so a missing or empty FileType.xml makes the
-			// constructor throw before the dialog opens.
+			// Tables[0] must exist after reading; the constructor's CreateNewFile writes a
+			// FileType.xml with one empty row where none exists.
 			dsFile.ReadXml(xmlFilePath);
 			dgFileType.SetDataBinding(dsFile.Tables[0], "");
 
@@ -223,8 +224,8 @@ namespace ZallaRo.Selrelia.iCount
 			// whatever is on disk.
 			Form1 f = Form1.Instance();
 			f.LoadFile();	
-			this.Dispose();
 			this.Close();
+			this.Dispose();
 		}
 
 		private void btSave_Click(object sender, System.EventArgs e)

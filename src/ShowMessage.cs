@@ -236,8 +236,8 @@ namespace ZallaRo.Selrelia.iCount
 
 		private void btSubmit_Click(object sender, System.EventArgs e)
 		{
-			this.Dispose();	
 			this.Close();
+			this.Dispose();
 		}
 
 
