@@ -90,15 +90,13 @@ namespace ZallaRo.Selrelia.iCount.Tests
 		public void ConfigWritesAnEmptyTypeRowWhereNoFileTypeXmlExists()
 		{
 			File.Delete(FileTypePath);
-			int rows = -1;
+			DataTable types = null;
 			Modal(() => Menu(2, 0).PerformClick(), d =>
 			{
-				DataTable types = (DataTable)Find<DataGrid>(d, "dgFileType").DataSource;
-				rows = types.Rows.Count;
-				Assert.Equal("", types.Rows[0]["ExtName"]);
+				types = (DataTable)Find<DataGrid>(d, "dgFileType").DataSource;
 				Find<Button>(d, "btClose").PerformClick();
 			});
-			Assert.Equal(1, rows);
+			Assert.Equal("", types.Rows.Cast<DataRow>().Single()["ExtName"]);
 			Assert.True(File.Exists(FileTypePath));
 		}
 

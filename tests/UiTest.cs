@@ -86,11 +86,13 @@ namespace ZallaRo.Selrelia.iCount.Tests
 		}
 
 		/// <summary>Runs act; every message box it opens is closed and returned as "caption: text",
-		/// and every other modal form is handed to dialog once, outside the timer's tick.</summary>
+		/// and every other modal form is handed to dialog once, outside the timer's tick; what dialog
+		/// throws closes that form and is thrown again once act is done.</summary>
 		protected static List<string> Modal(Action act, Action<Form> dialog = null)
 		{
 			var boxes = new List<string>();
 			var seen = new HashSet<Form>();
+			Exception failure = null;
 			var timer = new Timer { Interval = 100 };
 			timer.Tick += (s, e) =>
 			{
@@ -104,7 +106,18 @@ namespace ZallaRo.Selrelia.iCount.Tests
 					top.Close();
 				}
 				else
-					top.BeginInvoke((MethodInvoker)(() => dialog(top)));
+					top.BeginInvoke((MethodInvoker)(() =>
+					{
+						try
+						{
+							dialog(top);
+						}
+						catch (Exception ex)
+						{
+							failure = ex;
+							top.Close();
+						}
+					}));
 			};
 			timer.Start();
 			try
@@ -116,6 +129,8 @@ namespace ZallaRo.Selrelia.iCount.Tests
 				timer.Stop();
 				timer.Dispose();
 			}
+			if (failure != null)
+				throw failure;
 			return boxes;
 		}
 
