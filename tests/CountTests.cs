@@ -12,6 +12,11 @@ namespace ZallaRo.Selrelia.iCount.Tests
 			return dr.ItemArray.Select(v => v.ToString()).ToArray();
 		}
 
+		DataTable Counted()
+		{
+			return (DataTable)Find<DataGrid>(TableView(), "dataGrid1").DataSource;
+		}
+
 		[Fact]
 		public void CountWalksTheFolderAndItsSubfoldersIntoBothViews()
 		{
@@ -21,7 +26,7 @@ namespace ZallaRo.Selrelia.iCount.Tests
 			Write("sub/skip.txt", "not counted\n");
 			Count(Work, "cs", "js");
 
-			DataTable table = (DataTable)Find<DataGrid>(TableView(), "dataGrid1").DataSource;
+			DataTable table = Counted();
 			Assert.Equal(new[] { "cs", "3", "13", "2", "5", "6", "46.15%" }, Row(table.Rows[0]));
 			Assert.Equal(new[] { "js", "0", "0", "0", "0", "0", "0" }, Row(table.Rows[1]));
 			Assert.Equal(new[] { "- Total -", "3", "13", "2", "5", "6", "46.15%" }, Row(table.Rows[2]));
@@ -37,17 +42,17 @@ namespace ZallaRo.Selrelia.iCount.Tests
 		{
 			string file = Write("rules.cs", "// single\n  // indented is code\n \n/* opens and closes */\n/* opens\ninside\n\nstill */\ncode(); // trailing\n");
 			Count(file, "cs", "js");
-			DataTable table = (DataTable)Find<DataGrid>(TableView(), "dataGrid1").DataSource;
+			DataTable table = Counted();
 			Assert.Equal(2, table.Rows.Count);
 			Assert.Equal(new[] { "cs", "1", "9", "1", "5", "3", "33.33%" }, Row(table.Rows[0]));
 
 			string page = Write("page.aspx", "<!--\n// not a marker here\n-->\n<p/>\n");
 			Count(page, "aspx");
-			table = (DataTable)Find<DataGrid>(TableView(), "dataGrid1").DataSource;
+			table = Counted();
 			Assert.Equal(new[] { "aspx", "1", "4", "0", "3", "1", "25.00%" }, Row(table.Rows[0]));
 
 			Count(page, "cs");
-			table = (DataTable)Find<DataGrid>(TableView(), "dataGrid1").DataSource;
+			table = Counted();
 			Assert.Equal(new[] { "- Total -", "0", "0", "0", "0", "0", "0" }, Row(table.Rows.Cast<DataRow>().Single()));
 		}
 

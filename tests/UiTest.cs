@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
-using ZallaRo.Selrelia.iCount;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
