@@ -478,9 +478,20 @@ namespace ZallaRo.Selrelia.iCount
 		{
 			try
 			{
-				// Rebuilding the checkboxes discards their checked state. Because resizing calls
-				// this, any resize clears the user's type selection.
+				// Rebuilding the checkboxes keeps each type's checked state by its text, so a resize
+				// keeps the user's type selection. The old checkboxes and their fonts are released.
+				System.Collections.ArrayList checkedTypes=new System.Collections.ArrayList();
+				Control[] oldTypes=new Control[this.groupFileType.Controls.Count];
+				this.groupFileType.Controls.CopyTo(oldTypes,0);
 				this.groupFileType.Controls.Clear();
+				foreach(CheckBox cbOld in oldTypes)
+				{
+					if(cbOld.Checked)
+						checkedTypes.Add(cbOld.Text);
+					Font oldFont=cbOld.Font;
+					cbOld.Dispose();
+					oldFont.Dispose();
+				}
 				DataSet ds=new DataSet();
 				ds.ReadXml(xmlFilePath);
 				// Only the first table of the XML is used. Its first column supplies the checkbox
@@ -501,6 +512,7 @@ namespace ZallaRo.Selrelia.iCount
 					CheckBox cb=new CheckBox();
 					cb.Font=new Font("Tahoma",9);
 					cb.Text=ds.Tables[0].Rows[i][0].ToString();
+					cb.Checked=checkedTypes.Contains(cb.Text);
 					cb.Width=60;
 					int locx=15+i%checkCount*60;
 					int locy=20+i/checkCount*24;
@@ -555,11 +567,14 @@ namespace ZallaRo.Selrelia.iCount
 					int blankLineCount=0;
 					// The "*.ext" pattern is matched by the file system, so with three-letter
 					// extensions it can also pick up longer ones (e.g. "*.htm" also matches
-					// ".html").
+					// ".html"); only files whose whole extension is the type are counted.
 					FileInfo[] fis=objDir.GetFiles("*."+cb.Text);
-					allFileCount=fis.Length;
 					foreach(FileInfo objFile in fis)
-						FileLineCount(objFile,commentSingle,commentBlockStart,commentBlockEnd,ref allLineCount,ref commentLineCount, ref blankLineCount);
+						if(string.Compare(objFile.Extension,"."+cb.Text,true)==0)
+						{
+							allFileCount++;
+							FileLineCount(objFile,commentSingle,commentBlockStart,commentBlockEnd,ref allLineCount,ref commentLineCount, ref blankLineCount);
+						}
 					// The counters are stored as strings because the columns are untyped. Each
 					// update parses, adds and writes back. Rows created here start at "0" from the
 					// column defaults set in InitCountDataTable.
@@ -590,9 +605,8 @@ namespace ZallaRo.Selrelia.iCount
 				if(cb.Checked)
 				{
 					// Extension includes the leading dot, so Substring(1) strips it before
-					// comparing. The comparison is case-sensitive, so "CS" does not match a "cs"
-					// checkbox.
-					if(objFile.Extension.Length>0&&objFile.Extension.Substring(1)==cb.Text)
+					// comparing. The comparison ignores case, as the folder scan does.
+					if(objFile.Extension.Length>0&&string.Compare(objFile.Extension.Substring(1),cb.Text,true)==0)
 					{
 						DataRow dr;
 						DataRow[] drExistList=dtResult.Select("ExtFileName = '"+cb.Text+"'");
@@ -657,13 +671,13 @@ namespace ZallaRo.Selrelia.iCount
 					if(!isBlockComment)
 					{
 						// A line that starts with both the single-line marker and the block start
-						// can be counted twice, because both checks run on the same line.
+						// is counted once, by the block check below.
 						if(singleComment.Length>0)
 						{
 							if(tempString.Length>=singleComment.Length)
 							{
 								string thisSingleCommentTemp=tempString.Substring(0,singleComment.Length);
-								if(thisSingleCommentTemp==singleComment)
+								if(thisSingleCommentTemp==singleComment&&!(blockCommentStart.Length>0&&blockCommentEnd.Length>0&&tempString.StartsWith(blockCommentStart,StringComparison.Ordinal)))
 									commentLineCount++;
 							}
 						}
@@ -684,7 +698,8 @@ namespace ZallaRo.Selrelia.iCount
 								else if(thisBlockCommentStartTemp==blockCommentStart)
 								{
 									commentLineCount++;
-									isBlockComment=true;
+									// A block closed inside the line, with code after it, stays closed.
+									isBlockComment=tempString.IndexOf(blockCommentEnd,blockCommentStart.Length,StringComparison.Ordinal)<0;
 								}
 							}
 						}
@@ -739,9 +754,8 @@ namespace ZallaRo.Selrelia.iCount
 		/// </summary>
 		private void FolderSelect()
 		{
-			folderBrowserDialog1.ShowDialog();
-			// Cancelling keeps any earlier selection, since SelectedPath keeps its last value.
-			if(folderBrowserDialog1.SelectedPath!="")
+			// Cancelling keeps the path box as it is.
+			if(folderBrowserDialog1.ShowDialog()==DialogResult.OK&&folderBrowserDialog1.SelectedPath!="")
 				this.tbFileFolderPath.Text=this.folderBrowserDialog1.SelectedPath;
 		}
 		/// <summary>
@@ -767,10 +781,9 @@ namespace ZallaRo.Selrelia.iCount
 			if(fileType>0)
 			{
 				this.openFileDialog1.Filter=fileFilter;
-				this.openFileDialog1.ShowDialog();
-				// If the dialog is cancelled, FileName is empty (or the last choice), and it
-				// overwrites the path box either way.
-				this.tbFileFolderPath.Text=this.openFileDialog1.FileName;
+				// Cancelling keeps the path box as it is.
+				if(this.openFileDialog1.ShowDialog()==DialogResult.OK)
+					this.tbFileFolderPath.Text=this.openFileDialog1.FileName;
 			}
 			else
 				MessageBox.Show(msgNoFileType,"Alert",MessageBoxButtons.OK,MessageBoxIcon.Warning);

@@ -153,8 +153,8 @@ namespace ZallaRo.Selrelia.iCount
 		}
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			this.Dispose();	
 			this.Close();
+			this.Dispose();
 		}
 
 		/// <summary>
@@ -243,7 +243,7 @@ namespace ZallaRo.Selrelia.iCount
 		/// <summary>
 		/// A width of 210 marks the panel as open. Opening narrows the box by 166 and shifts it
 		/// right, which frees room for the 150-wide group box at the old left edge. Each opening
-		/// rereads the config and adds a new group box.
+		/// rereads the config and adds a new group box, and closing removes it.
 		/// </summary>
 		private void btBug_Click(object sender, System.EventArgs e)
 		{
@@ -251,6 +251,12 @@ namespace ZallaRo.Selrelia.iCount
 			{
 				this.tbResult.Width = 376;
 				this.tbResult.Location = new Point(this.tbResult.Location.X - (166),this.tbResult.Location.Y);
+				foreach(Control c in this.Controls)
+					if(c is GroupBox)
+					{
+						c.Dispose();
+						break;
+					}
 			}
 			else
 			{

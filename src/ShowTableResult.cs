@@ -204,8 +204,8 @@ namespace ZallaRo.Selrelia.iCount
 
 		private void btClose_Click(object sender, System.EventArgs e)
 		{
-			this.Dispose();			
 			this.Close();
+			this.Dispose();
 		}
 	}
 }

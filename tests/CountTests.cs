@@ -1,4 +1,5 @@
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -40,11 +41,11 @@ namespace ZallaRo.Selrelia.iCount.Tests
 		[Fact]
 		public void OneFileIsCountedLineByLineByItsTypesMarkers()
 		{
-			string file = Write("rules.cs", "// single\n  // indented is code\n \n/* opens and closes */\n/* opens\ninside\n\nstill */\ncode(); // trailing\n");
+			string file = Write("rules.cs", "// single\n  // indented is code\n \n/* opens and closes */\n/* opens\ninside\n\nstill */\ncode(); // trailing\n/* closed */ code();\ncode();\n");
 			Count(file, "cs", "js");
 			DataTable table = Counted();
 			Assert.Equal(2, table.Rows.Count);
-			Assert.Equal(new[] { "cs", "1", "9", "1", "5", "3", "33.33%" }, Row(table.Rows[0]));
+			Assert.Equal(new[] { "cs", "1", "11", "1", "6", "4", "36.36%" }, Row(table.Rows[0]));
 
 			string page = Write("page.aspx", "<!--\n// not a marker here\n-->\n<p/>\n");
 			Count(page, "aspx");
@@ -54,6 +55,11 @@ namespace ZallaRo.Selrelia.iCount.Tests
 			Count(page, "cs");
 			table = Counted();
 			Assert.Equal(new[] { "- Total -", "0", "0", "0", "0", "0", "0" }, Row(table.Rows.Cast<DataRow>().Single()));
+
+			File.WriteAllText(FileTypePath, "<FileTypeData><FileType><ExtName>lua</ExtName><SignleComment>--</SignleComment><BlockCommentStart>--[[</BlockCommentStart><BlockCommentEnd>]]</BlockCommentEnd></FileType></FileTypeData>");
+			Main.LoadFile();
+			Count(Write("a.lua", "--[[ one line ]]\n--[[ opens\n]]\n-- single\nx = 1\n"), "lua");
+			Assert.Equal(new[] { "lua", "1", "5", "0", "4", "1", "20.00%" }, Row(Counted().Rows[0]));
 		}
 
 		[Fact]

@@ -26,10 +26,12 @@ namespace ZallaRo.Selrelia.iCount.Tests
 			Main.Width = 900;
 			Assert.Equal(50, Find<GroupBox>(Main, "groupFileType").Height);
 			Assert.Equal(new Point(315, 20), Types()[5].Location);
+			Check("b", "f");
 
 			Main.Width = 360;
 			Assert.Equal(70, Find<GroupBox>(Main, "groupFileType").Height);
 			Assert.Equal(new Point(15, 44), Types()[5].Location);
+			Assert.Equal(new[] { "b", "f" }, Types().Where(cb => cb.Checked).Select(cb => cb.Text));
 		}
 
 		[Fact]
