@@ -3,9 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
-using System.Data.Odbc;
 using System.Data;
-using ZallaRo.Selrelia.iCount;
 
 namespace ZallaRo.Selrelia.iCount
 {
