@@ -88,7 +88,6 @@ namespace ZallaRo.Selrelia.iCount
 				if( components != null )
 				{
 					components.Dispose();
-					singletonForm = null;
 				}
 			}
 			base.Dispose( disposing );
@@ -623,11 +622,10 @@ namespace ZallaRo.Selrelia.iCount
 						string commentSingle=drTypeList[0]["SignleComment"].ToString();//单行注释
 						string commentBlockStart=drTypeList[0]["BlockCommentStart"].ToString();//块注释开始
 						string commentBlockEnd=drTypeList[0]["BlockCommentEnd"].ToString();//块注释结束
-						int allFileCount=0;
+						int allFileCount=1;
 						int allLineCount=0;
 						int commentLineCount=0;
 						int blankLineCount=0;
-						allFileCount=1;
 						FileLineCount(objFile,commentSingle,commentBlockStart,commentBlockEnd,ref allLineCount,ref commentLineCount, ref blankLineCount);
 						dr["AllFileCount"]=int.Parse(dr["AllFileCount"].ToString())+allFileCount;
 						dr["AllLineCount"]=int.Parse(dr["AllLineCount"].ToString())+allLineCount;
