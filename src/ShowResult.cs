@@ -335,11 +335,11 @@ namespace ZallaRo.Selrelia.iCount
 		{
 			Button bt = sender as Button;
 			GroupBox gb = bt.Parent as GroupBox;
-			DataTable dtResult = new DataTable();
-			dtResult.Columns.Add("BugLevel");
-			dtResult.Columns.Add("BugCount");
-			dtResult.Columns.Add("BugBase");
-			dtResult.Columns.Add("BugRate");
+			DataTable dtBugReport = new DataTable();
+			dtBugReport.Columns.Add("BugLevel");
+			dtBugReport.Columns.Add("BugCount");
+			dtBugReport.Columns.Add("BugBase");
+			dtBugReport.Columns.Add("BugRate");
 			try
 			{
 				foreach(Control c in gb.Controls)
@@ -350,7 +350,7 @@ namespace ZallaRo.Selrelia.iCount
 						if(CBBug.Checked)
 						{
 							TextBox tbBugCount = CBBug.Parent.GetNextControl(CBBug,true) as TextBox;
-							DataRow dr = dtResult.NewRow();
+							DataRow dr = dtBugReport.NewRow();
 							dr["BugLevel"] = CBBug.Name;
 							dr["BugCount"] = tbBugCount.Text;
 							// Single quotes are doubled so that the name stays a literal inside
@@ -361,14 +361,14 @@ namespace ZallaRo.Selrelia.iCount
 								dr["BugBase"] = drs[0]["BugBase"].ToString();
 								dr["BugRate"] = (decimal.Parse(tbBugCount.Text) * decimal.Parse(drs[0]["BugBase"].ToString()) / all_line_count).ToString("n2");
 							}
-							dtResult.Rows.Add(dr);
+							dtBugReport.Rows.Add(dr);
 						}
 					}
 				}
 				// The report is rebuilt from the stored result, so clicking again replaces the
 				// previous bug section instead of appending to it.
 				tbResult.Text = result + "\r\n\r\n---Bug Reports---";
-				foreach(DataRow dr in dtResult.Rows)
+				foreach(DataRow dr in dtBugReport.Rows)
 				{
 					tbResult.Text += "\r\nBug Level "	+ dr["BugLevel"].ToString();
 					tbResult.Text += "\r\nBug Count "	+ dr["BugCount"].ToString();
